@@ -60,9 +60,10 @@ namespace Microsoft.SmallBasic.Library
 
     public static Primitive operator +(Primitive left, Primitive right)
     {
-      if (left.Number.HasValue && right.Number.HasValue)
+      decimal? leftNumber = left.Number, rightNumber = right.Number;
+      if (leftNumber.HasValue && rightNumber.HasValue)
       {
-        return FromNumber(left.Value + right.Value);
+        return FromNumber(leftNumber.Value + rightNumber.Value);
       }
       return left.ToString() + right.ToString();
     }
@@ -74,9 +75,10 @@ namespace Microsoft.SmallBasic.Library
 
     private static bool AreEqual(Primitive left, Primitive right)
     {
-      if (left.Number.HasValue && right.Number.HasValue)
+      decimal? leftNumber = left.Number, rightNumber = right.Number;
+      if (leftNumber.HasValue && rightNumber.HasValue)
       {
-        return left.Value == right.Value;
+        return leftNumber.Value == rightNumber.Value;
       }
       return string.Equals(left.ToString(), right.ToString(), StringComparison.OrdinalIgnoreCase);
     }
