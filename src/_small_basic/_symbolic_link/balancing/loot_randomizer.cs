@@ -8,7 +8,7 @@ internal sealed class _SmallBasicProgram
   
   private static Microsoft.SmallBasic.Library.Primitive ci1;
   
-  private static Microsoft.SmallBasic.Library.Primitive m1;
+  private static Microsoft.SmallBasic.Library.Primitive spaceindex1;
   
   private static Microsoft.SmallBasic.Library.Primitive i1;
   
@@ -20,9 +20,9 @@ internal sealed class _SmallBasicProgram
   
   private static Microsoft.SmallBasic.Library.Primitive ci2;
   
-  private static Microsoft.SmallBasic.Library.Primitive m2;
+  private static Microsoft.SmallBasic.Library.Primitive spaceindex2;
   
-  private static Microsoft.SmallBasic.Library.Primitive la;
+  private static Microsoft.SmallBasic.Library.Primitive loottables;
   
   private static Microsoft.SmallBasic.Library.Primitive totalvalue;
   
@@ -50,7 +50,7 @@ internal sealed class _SmallBasicProgram
 
   private static Microsoft.SmallBasic.Library.Primitive sub_ci1;
 
-  private static Microsoft.SmallBasic.Library.Primitive sub_m1;
+  private static Microsoft.SmallBasic.Library.Primitive sub_rarityroll;
 
   private static Microsoft.SmallBasic.Library.Primitive sub_lootamount;
 
@@ -62,7 +62,7 @@ internal sealed class _SmallBasicProgram
 
   private static Microsoft.SmallBasic.Library.Primitive sub_addition;
 
-  private static Microsoft.SmallBasic.Library.Primitive sub_m2;
+  private static Microsoft.SmallBasic.Library.Primitive sub_tier;
 
   internal static void _Main()
   {
@@ -78,12 +78,12 @@ internal sealed class _SmallBasicProgram
       if (!Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.Text.GetLength(input1) != (Microsoft.SmallBasic.Library.Primitive)0)) {
         break;
       }
-      m1 = Microsoft.SmallBasic.Library.Text.GetIndexOf(input1, (Microsoft.SmallBasic.Library.Primitive)" ");
+      spaceindex1 = Microsoft.SmallBasic.Library.Text.GetIndexOf(input1, (Microsoft.SmallBasic.Library.Primitive)" ");
       ci1 += (Microsoft.SmallBasic.Library.Primitive)1;
-      if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(m1 != (Microsoft.SmallBasic.Library.Primitive)0))
+      if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(spaceindex1 != (Microsoft.SmallBasic.Library.Primitive)0))
       {
-        classes = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Text.GetSubText(input1, (Microsoft.SmallBasic.Library.Primitive)1, m1 - (Microsoft.SmallBasic.Library.Primitive)1), classes, ci1);
-        input1 = Microsoft.SmallBasic.Library.Text.GetSubTextToEnd(input1, m1 + (Microsoft.SmallBasic.Library.Primitive)1);
+        classes = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Text.GetSubText(input1, (Microsoft.SmallBasic.Library.Primitive)1, spaceindex1 - (Microsoft.SmallBasic.Library.Primitive)1), classes, ci1);
+        input1 = Microsoft.SmallBasic.Library.Text.GetSubTextToEnd(input1, spaceindex1 + (Microsoft.SmallBasic.Library.Primitive)1);
       }
       else
       {
@@ -115,16 +115,16 @@ internal sealed class _SmallBasicProgram
             if (!Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.Text.GetLength(line) != (Microsoft.SmallBasic.Library.Primitive)0)) {
               break;
             }
-            m2 = Microsoft.SmallBasic.Library.Text.GetIndexOf(line, (Microsoft.SmallBasic.Library.Primitive)" ");
+            spaceindex2 = Microsoft.SmallBasic.Library.Text.GetIndexOf(line, (Microsoft.SmallBasic.Library.Primitive)" ");
             ci2 += (Microsoft.SmallBasic.Library.Primitive)1;
-            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(m2 != (Microsoft.SmallBasic.Library.Primitive)0))
+            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(spaceindex2 != (Microsoft.SmallBasic.Library.Primitive)0))
             {
-              la = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Text.GetSubText(line, (Microsoft.SmallBasic.Library.Primitive)1, m2 - (Microsoft.SmallBasic.Library.Primitive)1), Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, i1), linenr), ci2), Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, i1), linenr), la, i1);
-              line = Microsoft.SmallBasic.Library.Text.GetSubTextToEnd(line, m2 + (Microsoft.SmallBasic.Library.Primitive)1);
+              loottables = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Text.GetSubText(line, (Microsoft.SmallBasic.Library.Primitive)1, spaceindex2 - (Microsoft.SmallBasic.Library.Primitive)1), Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, i1), linenr), ci2), Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, i1), linenr), loottables, i1);
+              line = Microsoft.SmallBasic.Library.Text.GetSubTextToEnd(line, spaceindex2 + (Microsoft.SmallBasic.Library.Primitive)1);
             }
             else
             {
-              la = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(line, Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, i1), linenr), ci2), Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, i1), linenr), la, i1);
+              loottables = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(line, Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, i1), linenr), ci2), Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, i1), linenr), loottables, i1);
               line = (Microsoft.SmallBasic.Library.Primitive)"";
             }
           }
@@ -140,10 +140,10 @@ internal sealed class _SmallBasicProgram
         if (!Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean((i2 <= linenr - (Microsoft.SmallBasic.Library.Primitive)1))) {
           break;
         }
-        totalvalue += Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, i1), i2), (Microsoft.SmallBasic.Library.Primitive)2);
+        totalvalue += Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, i1), i2), (Microsoft.SmallBasic.Library.Primitive)2);
         i2 += (Microsoft.SmallBasic.Library.Primitive)1;
       }
-      la = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(totalvalue, Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, i1), (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)2), Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, i1), (Microsoft.SmallBasic.Library.Primitive)0), la, i1);
+      loottables = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(totalvalue, Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, i1), (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)2), Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, i1), (Microsoft.SmallBasic.Library.Primitive)0), loottables, i1);
       i1 += (Microsoft.SmallBasic.Library.Primitive)1;
     }
     Microsoft.SmallBasic.Library.TextWindow.WriteLine((Microsoft.SmallBasic.Library.Primitive)"Enter the starting wave count (0 by default):");
@@ -234,15 +234,15 @@ internal sealed class _SmallBasicProgram
   internal static void lootdrop()
   {
     //pick item for the right class, or for all characters
-    sub_totalpos = Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)2) + Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, classindex), (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)2);
+    sub_totalpos = Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)2) + Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, classindex), (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)2);
     sub_lootnr = Microsoft.SmallBasic.Library.Math.GetRandomNumber(sub_totalpos);
-    if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean((sub_lootnr <= Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)2))))
+    if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean((sub_lootnr <= Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)2))))
     {
       sub_tableindex = (Microsoft.SmallBasic.Library.Primitive)0;
     }
     else {
 	    sub_tableindex = classindex;
-	    sub_lootnr = sub_lootnr-Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)2);
+	    sub_lootnr = sub_lootnr-Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)0), (Microsoft.SmallBasic.Library.Primitive)2);
 	  }
     sub_ci1 = (Microsoft.SmallBasic.Library.Primitive)0;
     while (true)
@@ -251,15 +251,15 @@ internal sealed class _SmallBasicProgram
         break;
       }
       sub_ci1 += (Microsoft.SmallBasic.Library.Primitive)1;
-      sub_lootnr = sub_lootnr-Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, sub_tableindex), sub_ci1), (Microsoft.SmallBasic.Library.Primitive)2);
+      sub_lootnr = sub_lootnr-Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, sub_tableindex), sub_ci1), (Microsoft.SmallBasic.Library.Primitive)2);
     }
     sub_lootnr = sub_ci1;
     //scaling legendary(min wave 10) and exceptional(max wave 10) items
-    sub_m1 = Microsoft.SmallBasic.Library.Math.GetRandomNumber((Microsoft.SmallBasic.Library.Primitive)40);
-    if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.Primitive.op_Or(Microsoft.SmallBasic.Library.Primitive.op_And(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)5) == (Microsoft.SmallBasic.Library.Primitive)"l",(sub_m1 >= wc-(Microsoft.SmallBasic.Library.Primitive)10)),Microsoft.SmallBasic.Library.Primitive.op_And(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)5) == (Microsoft.SmallBasic.Library.Primitive)"e",(sub_m1 <= wc-(Microsoft.SmallBasic.Library.Primitive)10))))){
+    sub_rarityroll = Microsoft.SmallBasic.Library.Math.GetRandomNumber((Microsoft.SmallBasic.Library.Primitive)40);
+    if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.Primitive.op_Or(Microsoft.SmallBasic.Library.Primitive.op_And(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)5) == (Microsoft.SmallBasic.Library.Primitive)"l",(sub_rarityroll >= wc-(Microsoft.SmallBasic.Library.Primitive)10)),Microsoft.SmallBasic.Library.Primitive.op_And(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)5) == (Microsoft.SmallBasic.Library.Primitive)"e",(sub_rarityroll <= wc-(Microsoft.SmallBasic.Library.Primitive)10))))){
       } else {
       //scaling item's amount, based on a distribution from min to max
-	    sub_lootamount = Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)3) - (Microsoft.SmallBasic.Library.Primitive)1+Microsoft.SmallBasic.Library.Math.GetRandomNumber(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)4) - Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)3) + (Microsoft.SmallBasic.Library.Primitive)1);
+	    sub_lootamount = Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)3) - (Microsoft.SmallBasic.Library.Primitive)1+Microsoft.SmallBasic.Library.Math.GetRandomNumber(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)4) - Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)3) + (Microsoft.SmallBasic.Library.Primitive)1);
 	    if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(sub_lootamount != (Microsoft.SmallBasic.Library.Primitive)1))
 	    {
 	      sub_lootamountindicator = sub_lootamount+(Microsoft.SmallBasic.Library.Primitive)"x ";
@@ -269,7 +269,7 @@ internal sealed class _SmallBasicProgram
 	      sub_lootamountindicator = (Microsoft.SmallBasic.Library.Primitive)"";
 	    }
     //name of the picked loot
-    usub_lootname = Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(la, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)1);
+    usub_lootname = Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(loottables, sub_tableindex), sub_lootnr), (Microsoft.SmallBasic.Library.Primitive)1);
     //underscore to space
     sub_i2 = (Microsoft.SmallBasic.Library.Primitive)1;
     while (true)
@@ -294,16 +294,16 @@ internal sealed class _SmallBasicProgram
     {
       usub_lootname = Microsoft.SmallBasic.Library.Text.GetSubTextToEnd(usub_lootname, (Microsoft.SmallBasic.Library.Primitive)3);
       sub_addition = sub_ch1;
-      sub_m2 = (Microsoft.SmallBasic.Library.Primitive)0;
+      sub_tier = (Microsoft.SmallBasic.Library.Primitive)0;
       while (true) //reroll 4
       {
         if (!Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(sub_addition == sub_ch1)) {
           break;
         }
-        sub_m2 += (Microsoft.SmallBasic.Library.Primitive)1;
-        if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.Primitive.op_Or(sub_m2 == sub_ch1,Microsoft.SmallBasic.Library.Math.GetRandomNumber((Microsoft.SmallBasic.Library.Primitive)2) == (Microsoft.SmallBasic.Library.Primitive)1)))
+        sub_tier += (Microsoft.SmallBasic.Library.Primitive)1;
+        if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.Primitive.op_Or(sub_tier == sub_ch1,Microsoft.SmallBasic.Library.Math.GetRandomNumber((Microsoft.SmallBasic.Library.Primitive)2) == (Microsoft.SmallBasic.Library.Primitive)1)))
         {
-          sub_addition = Microsoft.SmallBasic.Library.Text.Append((Microsoft.SmallBasic.Library.Primitive)" ",sub_m2);
+          sub_addition = Microsoft.SmallBasic.Library.Text.Append((Microsoft.SmallBasic.Library.Primitive)" ",sub_tier);
           break;
         }
       }
