@@ -48,7 +48,7 @@ namespace Microsoft.SmallBasic.Library
       get
       {
         decimal number;
-        return decimal.TryParse(ToString(), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out number) ? number : (decimal?)null;
+        return decimal.TryParse(ToString(), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out number) ? number : null;
       }
     }
 
